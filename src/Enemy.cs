@@ -101,7 +101,7 @@ public class Enemy : MonoBehaviour {
 		forward.z += speed * 0.1f;
 		transform.position = forward;
 
-		if(transform.position.z >= player.transform.position.z -7 || ((Player)player.GetComponent(typeof(Player))).dood == true){
+		if(transform.position.z <= player.transform.position.z -7 || ((Player)player.GetComponent(typeof(Player))).dood == true){
 			Destroy(coll);
 			Destroy(gameObject);
 		}

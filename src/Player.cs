@@ -140,7 +140,7 @@ public class Player : MonoBehaviour{
 			
 			
 			timer += Time.deltaTime;
-			if(timer >= timerCarMax){
+			if(timer >= timerMax){
 				NewTimer();
 			}
 		
