@@ -40,6 +40,6 @@ public class MenuCars : MonoBehaviour {
 		// two.
 		var random = Random.Range(0, 3);
 
-		Transform enemys = (Transform)Instantiate(cars[random], new Vector3(spawn[i].position.x, spawn[i].position.y, spawn[i].position.z), Quaternion.identity);
+		Instantiate(cars[random], new Vector3(spawn[i].position.x, spawn[i].position.y, spawn[i].position.z), Quaternion.identity);
 	}
 }

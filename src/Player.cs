@@ -74,7 +74,7 @@ public class Player : MonoBehaviour{
 		
 		LumosAnalytics.RecordEvent ("My Event");
 	
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		cam.position = new Vector3(cam.position.x, transform.position.y + 10, cam.position.z);
 		
 		timerMax = Random.Range(timerCarMin,timerCarMax);
