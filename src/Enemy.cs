@@ -164,11 +164,11 @@ public class Enemy : MonoBehaviour {
 			
 			// Each frame, speed drops by 0.005 and the yaw grows by three times the remaining
 			// speed, so a car at speed 1 spins for 200 frames while the spin slows.
-			var speedInreace = transform.rotation.eulerAngles.y + speed*3;
+			var yaw = transform.rotation.eulerAngles.y + speed*3;
 			             
 			var newQuaternion = transform.rotation; 
 	     	var euler = newQuaternion.eulerAngles; 
-	        euler.y = speedInreace;
+	        euler.y = yaw;
 	        newQuaternion.eulerAngles = euler;
 	        transform.rotation = newQuaternion;
 

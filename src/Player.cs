@@ -314,12 +314,12 @@ public class Player : MonoBehaviour{
 		transform.position = new Vector3(transform.position.x, transform.position.y + 0.05f, transform.position.z);
 		transform.position = new Vector3(transform.position.x + 0.05f, transform.position.y, transform.position.z);
 		
-		Quaternion quat1 = transform.rotation;
-		Vector3 V1 = quat1.eulerAngles;
+		Quaternion quat = transform.rotation;
+		Vector3 V = quat.eulerAngles;
 		
-		V1.z   = transform.rotation.eulerAngles.z + 15;
-		quat1.eulerAngles = V1;
-		transform.rotation = quat1;
+		V.z   = transform.rotation.eulerAngles.z + 15;
+		quat.eulerAngles = V;
+		transform.rotation = quat;
 		
 	}
 	
